@@ -1,7 +1,7 @@
 using System; using System.Text; using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Postcard
+namespace amqmdnet
 {
 	unsafe internal class AMQMGS
 	{

@@ -1,7 +1,7 @@
 using System; using System.Text; using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace Postcard
+namespace amqmdnet
 {
 	/// <summary>
 	/// Bindings into amqmso.dll. Cdecl must match the native exports or the stack is left

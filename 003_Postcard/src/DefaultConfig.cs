@@ -103,6 +103,16 @@ namespace Postcard
 		public const string msoQMPREFIX                             = "QM_";
 
 		//
+		// Queue manager problems, compared with Status
+		//
+		public enum PROBLEM
+		{
+			PROBLEM_QMGR_DOWN         = msoSTDOBJECTS_NOTSTARTED,
+			PROBLEM_QMGR_NOT_EXIST    = msoMQCONN_FAILED,
+			PROBLEM_WMQ_NOT_INSTALLED = msoREGQUERY_FAILED
+		}
+
+		//
 		// Default configuration status members
 		//
 		public int Status = STATE_NOTINSTALLED;

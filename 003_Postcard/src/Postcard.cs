@@ -1967,7 +1967,7 @@ namespace Postcard
                 // Check the default configuration state
                 int iState = dfltCfg.State;
 
-                if (iState != DefaultConfig.STATE_CONFIGCOMPLETE)
+                if (iState != DefaultConfig.STATE_INSTALLED_OK)
                 {
                     if (isShowDialogs)
                     {
@@ -1976,7 +1976,7 @@ namespace Postcard
                         // refreshes the state at the bottom.
                         while (isInLoop)
                         {
-                            if (iState == DefaultConfig.STATE_CONFIGCOMPLETE)
+                            if (iState == DefaultConfig.STATE_INSTALLED_OK)
                             {
                                 // The user has configured the default queue manager
                                 isInLoop = false;

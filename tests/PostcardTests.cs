@@ -113,19 +113,22 @@ namespace Tests
 		public void ReplyFillsToAndOnFromAReceivedRowOnly()
 		{
 			MakeQMgr("QM1");
-			Card alice = new Card("alice", "QM1", false);
+			// The longest nickname and a message of over 128 characters come back whole
+			string nickname = "alice_wonderland1";
+			string message = "note to self" + new string('.', 200);
+			Card alice = new Card(nickname, "QM1", false);
 			Run(alice, delegate
 			{
 				// An empty On sends to the user's own mailbox
-				Send(alice, "note to self", "alice", "");
-				ListViewItem sent = Row(alice, Card.PC_SENT, "note to self");
-				ListViewItem received = Row(alice, Card.PC_RECEIVED, "note to self");
+				Send(alice, message, nickname, "");
+				ListViewItem sent = Row(alice, Card.PC_SENT, message);
+				ListViewItem received = Row(alice, Card.PC_RECEIVED, message);
 				Button reply = Get<Button>(alice, "buttonReply");
 
 				Select(received);
 				Assert.True(reply.Enabled);
 				Click(alice, "buttonReply");
-				Assert.Equal("alice", Get<TextBox>(alice, "textBoxTo").Text);
+				Assert.Equal(nickname, Get<TextBox>(alice, "textBoxTo").Text);
 				Assert.Equal("QM1", Get<TextBox>(alice, "textBoxMailbox").Text);
 
 				Select(sent);

@@ -114,18 +114,18 @@ namespace Postcard
 										}
 										else
 										{
-											//first 256 bytes are message
+											//first 516 bytes (258 chars) are the message
 											try
 											{
 												string message;
-												message = Postcard.BufferToString(buffer, 256);
-												// next 25 bytes in first comment line
-												byte[] commentLine1 = new byte[25];
+												message = Postcard.BufferToString(buffer, 516);
+												// next 50 bytes (25 chars) are the sender's nickname
+												byte[] commentLine1 = new byte[50];
 												// The comment line is read from offset 540 and the
 												// picture from 590, not right after the message.
-												for(ix = 0;ix < 25;ix++)
+												for(ix = 0;ix < 50;ix++)
 													commentLine1[ix] = (byte)buffer[540 + ix];
-												string CommentLine1 = Postcard.BufferToString(commentLine1, 25);
+												string CommentLine1 = Postcard.BufferToString(commentLine1, 50);
 												// next 265 bytes are the rest of the image of the postcard
 												byte[] imagex = new byte[265];
 												for(ix = 0;ix < 265;ix++)
@@ -255,16 +255,16 @@ namespace Postcard
 										}
 										else
 										{
-											//first 256 bytes are message
+											//first 516 bytes (258 chars) are the message
 											try
 											{
 												string message;
-												message = Postcard.BufferToString(buffer, 256);
-												// next 25 bytes in first comment line
-												byte[] commentLine1 = new byte[25];
-												for(ix = 0;ix < 25;ix++)
+												message = Postcard.BufferToString(buffer, 516);
+												// next 50 bytes (25 chars) are the sender's nickname
+												byte[] commentLine1 = new byte[50];
+												for(ix = 0;ix < 50;ix++)
 													commentLine1[ix] = (byte)buffer[540 + ix];
-												string CommentLine1 = Postcard.BufferToString(commentLine1, 25);
+												string CommentLine1 = Postcard.BufferToString(commentLine1, 50);
 												// next 265 bytes are the rest of the image of the postcard
 												byte[] imagex = new byte[265];
 												for(ix = 0;ix < 265;ix++)

@@ -260,8 +260,8 @@ namespace Postcard
 				fixed (byte* bptr1=&Buffer[0]) 
 				{
 					// The native call rewrites the buffer in place, so the result is read back
-					// from the same array.
-					amqmdnet.AMQMSO.msoValidateMQName(bptr1, Name.Length);
+					// from the same array. It is told the length held in the buffer, at most 48.
+					amqmdnet.AMQMSO.msoValidateMQName(bptr1, Math.Min(Name.Length, NAME_LEN));
 					ascii = new ASCIIEncoding();
 					ValidatedName = ascii.GetString(Buffer,0,NAME_LEN);
 				}
@@ -311,8 +311,8 @@ namespace Postcard
 						MQQMBufPtr              =&MQQMNameBuf[0],
 						MQDAIQMBufPtr           =&MQDAIQMNameBuf[0])
 					{
-						// Both length outputs are written into tmp and thrown away. bSuccess only
-						// shows that the call returned; Reason is not looked at.
+						// Both length outputs are written into tmp and thrown away. bSuccess shows
+						// whether the call reported a zero Reason.
 						amqmdnet.AMQMSO.msoGetTCPIPInfo (
 							DomainBufPtr, MachineBufPtr, MachineConnBufPtr, MQQMBufPtr, MQDAIQMBufPtr, 
 							out tmp, out tmp, out Reason 
@@ -343,7 +343,7 @@ namespace Postcard
 						strMachineConnName   = ascii.GetString(MachineConnNameBuf);
 						strMQQMName          = ascii.GetString(MQQMNameBuf);
 						strMQDAIQMName       = ascii.GetString(MQDAIQMNameBuf);
-						bSuccess = true;
+						bSuccess = (Reason == 0);
 					}
 			}
 			// Decoding a whole fixed-length buffer leaves trailing NULs and blanks, and these are

@@ -69,6 +69,8 @@ namespace Postcard
 						inMessage.CharacterSet = 1200;
 						gmo = new MQGetMessageOptions();
 						gmo.Options = MQC.MQGMO_WAIT + MQC.MQGMO_CONVERT;
+						// The wait interval defaults to zero; unlimited, Get waits for the next card.
+						gmo.WaitInterval = MQC.MQWI_UNLIMITED;
 						sourceNickname = strSourceNickname;
 						byte[] corrStr = new byte[MQC.MQ_CORREL_ID_LENGTH];
 						// Correlation id layout is the nickname with one byte per char (low byte
@@ -214,6 +216,7 @@ namespace Postcard
 						inMessage.CharacterSet = 1200;
 						gmo = new MQGetMessageOptions();
 						gmo.Options = MQC.MQGMO_WAIT + MQC.MQGMO_CONVERT;
+						gmo.WaitInterval = MQC.MQWI_UNLIMITED;
 						// The prefix keeps bridged cards apart from direct cards sent to the same
 						// nickname. It also uses 6 of the id bytes, so fewer are left for the
 						// nickname.

@@ -15,6 +15,7 @@ namespace IBM.WMQ
         public const int MQOO_OUTPUT = 16;
         public const int MQOO_FAIL_IF_QUIESCING = 8192;
         public const int MQGMO_WAIT = 1;
+        public const int MQWI_UNLIMITED = -1;
         public const int MQGMO_CONVERT = 16384;
         public const int MQPMO_SYNCPOINT = 2;
         public const int MQ_MSG_ID_LENGTH = 24;
@@ -125,11 +126,13 @@ namespace IBM.WMQ
 
         /// <summary>
         /// Takes the oldest message matching the message's MessageId and CorrelationId (all zeros
-        /// match any). A reader claims a message by creating its lock file exclusively, so only
-        /// one reader gets it.
+        /// match any), waiting with MQGMO_WAIT up to WaitInterval (MQWI_UNLIMITED: for ever). A
+        /// reader claims a message by creating its lock file exclusively, so only one reader gets
+        /// it.
         /// </summary>
         public void Get(MQMessage message, MQGetMessageOptions options)
         {
+            Stopwatch waited = Stopwatch.StartNew();
             byte[] msgId = Id24(message.MessageId);
             byte[] correlId = Id24(message.CorrelationId);
             while (true)
@@ -187,7 +190,8 @@ namespace IBM.WMQ
                         return;
                     }
                 }
-                if ((options.Options & MQC.MQGMO_WAIT) == 0)
+                if ((options.Options & MQC.MQGMO_WAIT) == 0
+                    || (options.WaitInterval != MQC.MQWI_UNLIMITED && waited.ElapsedMilliseconds >= options.WaitInterval))
                     throw new Exception("No message available");
                 Thread.Sleep(100);
             }
@@ -247,6 +251,8 @@ namespace IBM.WMQ
     public class MQGetMessageOptions
     {
         public int Options { get; set; }
+        /// <summary>Milliseconds that Get with MQGMO_WAIT waits for a message; 0 by default.</summary>
+        public int WaitInterval { get; set; }
     }
 
     public class MQPutMessageOptions

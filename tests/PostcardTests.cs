@@ -15,19 +15,26 @@ namespace Tests
 		{
 			MakeQMgr("QM1");
 			MakeQMgr("QM2");
-			Card alice = new Card("alice", "QM1", false);
+			// Text beyond Latin-1 comes through whole
+			Card alice = new Card("алиса", "QM1", false);
 			Run(alice, delegate
 			{
 				Card bob = new Card("bob", "QM2", false);
 				Run(bob, delegate
 				{
-					Send(alice, "hello bob", "bob", "QM2");
+					Send(alice, "hello bob, привет", "bob", "QM2");
 
-					Row(alice, Card.PC_SENT, "hello bob");
-					ListViewItem row = Row(bob, Card.PC_RECEIVED, "hello bob");
-					Assert.Equal("alice", row.SubItems[1].Text);
+					Row(alice, Card.PC_SENT, "hello bob, привет");
+					ListViewItem row = Row(bob, Card.PC_RECEIVED, "hello bob, привет");
+					Assert.Equal("алиса", row.SubItems[1].Text);
 					Assert.Equal("QM1", row.SubItems[2].Text);
 					Assert.Equal(Card.INDEX_RCVD_MQI, row.ImageIndex);
+
+					// A To nickname longer than a correlation id holds is still sent
+					var warned = Answer<Form>(delegate(Form f) { if (f.Text == "WMQ.NET Postcard") f.Close(); });
+					Send(alice, "to a long name", new string('z', 24), "QM2");
+					Row(alice, Card.PC_SENT, "to a long name");
+					Assert.Empty(warned.FindAll(f => f.Text == "WMQ.NET Postcard"));
 				});
 			});
 		}
@@ -294,9 +301,12 @@ namespace Tests
 				Assert.True(back.Visible);
 				Assert.Same(back, from.Parent);
 
+				// Turned on while the card shows its front, the back's fields come back
+				Get<ctlHiddenButton.HiddenButton>(alice, "hiddenButton").PerformClick();
 				Environment.SetEnvironmentVariable("HIGH_CONTRAST", "1");
 				Call(alice, "OnSystemColorsChanged", EventArgs.Empty);
 				Assert.False(back.Visible);
+				Assert.True(Get<RichTextBox>(alice, "richTextBoxMsg").Visible);
 			});
 		}
 
@@ -309,6 +319,14 @@ namespace Tests
 			{
 				Assert.False(Get<PictureBox>(view, "pictureBoxPCFrameMQI").Visible);
 				Assert.Null(Get<ctlPostmark.Postmark>(view, "labelPostmark").Date);
+				Assert.True(Get<Label>(view, "richTextBoxMsg").Visible);
+
+				// Turned on again while the card shows its front, the labels come back
+				Environment.SetEnvironmentVariable("HIGH_CONTRAST", null);
+				Call(view, "OnSystemColorsChanged", EventArgs.Empty);
+				Get<ctlHiddenButton.HiddenButton>(view, "hiddenButton").PerformClick();
+				Environment.SetEnvironmentVariable("HIGH_CONTRAST", "1");
+				Call(view, "OnSystemColorsChanged", EventArgs.Empty);
 				Assert.True(Get<Label>(view, "richTextBoxMsg").Visible);
 			});
 		}

@@ -1136,6 +1136,8 @@ namespace Postcard
                         // defined by the user as a QLOCAL.
                     }
                 }
+
+                oPCFAgent.Disconnect();
             }
             catch
             {
@@ -1253,8 +1255,7 @@ namespace Postcard
             bool isPostcardPut = false;
             MQMessage msg;
             MQPutMessageOptions pmo;
-            // The message is copied one char per two bytes, into the low byte of each pair, with
-            // the high byte left zero. Chars above 255 therefore lose their high byte. The text
+            // The message is copied one char per two bytes, low byte first, as UTF-16. The text
             // box MaxLength of 256 keeps the text inside the 258-char message field.
             String strMsg = richTextBoxMsg.Text;
             String newStr = textBoxTo.Text;
@@ -1269,15 +1270,17 @@ namespace Postcard
 
             for (i = 0; i < strMsg.Length; i++)
             {
-                // The character at index 3 lands in byte 6. Byte 7 stays zero.
+                // The character at index 3 lands in bytes 6 and 7.
                 bytes[i * 2] = (byte)strMsg[i];
+                bytes[i * 2 + 1] = (byte)(strMsg[i] >> 8);
             }
 
-            // Written in the same low-byte form starting at byte 540. Only 25 chars fit before the
+            // Written in the same UTF-16 form starting at byte 540. Only 25 chars fit before the
             // sender-computer field at 590.
             for (i = 0; i < strSourceNickname.Length; i++)
             {
                 bytes[POSTCARDDATA_SENDERNAME_OFF + (i * 2)] = (byte)strSourceNickname[i];
+                bytes[POSTCARDDATA_SENDERNAME_OFF + (i * 2) + 1] = (byte)(strSourceNickname[i] >> 8);
             }
 
             // The display name is sent, not the queue manager name, so receivers see the computer
@@ -1336,13 +1339,13 @@ namespace Postcard
             // Layout: nickname bytes, one zero byte, then spaces up to 24. "Bob" gives B, o, b, 0
             // and then 20 bytes of 32.
             Byte[] nickby = new Byte[24]; // Names up to 23 + 1 null terminator
-            for (i = 0; i < strTargetAppID.Length; i++)
+            for (i = 0; i < Math.Min(strTargetAppID.Length, 23); i++)
             {
                 nickby[i] = (byte)strTargetAppID[i];
             }
 
             // After the loop, i equals the nickname length, so the zero goes right after the last
-            // character. A nickname of 24 or more chars makes this index out of range.
+            // character. A nickname of 24 or more chars is cut to its first 23, so i is 23.
             nickby[i] = 0;
             i++;
 
@@ -2113,6 +2116,9 @@ namespace Postcard
                 // In high contrast mode we hide the pictureBoxes, reset the
                 // label backgound color and the hidden button foreground colors
                 // and absolutely position the controls.
+
+                // Show the back's fields, also when the card was flipped to its front
+                ShowPostcardSide(true);
 
                 // Hide the pictureboxes
                 pictureBoxPCFrame.Hide();

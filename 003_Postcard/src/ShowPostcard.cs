@@ -496,6 +496,8 @@ namespace Postcard
         {
             if (isHighContrastMode)
             {
+                // The back's labels are shown, also when the card was flipped to its front.
+                ShowPostcardSide(true);
                 pictureBoxPCFrameJMS.Hide();
                 pictureBoxPCFrameMQI.Hide();
                 // The button is hidden, so the card cannot be flipped in the plain layout.
@@ -584,6 +586,9 @@ namespace Postcard
                 labelPostmark.Parent = (bJMSPostcard ? pictureBoxPCFrameJMS : pictureBoxPCFrameMQI);
                 labelPostmark.BackColor = Color.FromArgb(0, labelPostmark.BackColor);
                 labelPostmark.Location = (Point)controlLocs.GetValue(INDEX_LABEL_POSTMARK, INDEX_TRANSPARENT);
+                // A card opened in a plain layout gets its postmark's date and time here.
+                labelPostmark.Date = strDateSent;
+                labelPostmark.Time = strTimeSent;
             }
         }
 

@@ -57,6 +57,10 @@ namespace IBM.WMQ.PCF
             queuesPath = MQStore.QueuesPath(MQStore.RunningQMgrPath(qmName));
         }
 
+        public void Disconnect()
+        {
+        }
+
         /// <summary>
         /// Answers MQCMD_INQUIRE_Q_NAMES (name exact or with a trailing '*') and MQCMD_CREATE_Q.
         /// All queues are local.

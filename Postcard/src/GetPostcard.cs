@@ -62,7 +62,7 @@ namespace Postcard
 					{
 						// With FAIL_IF_QUIESCING, the open or a later Get fails while the queue
 						// manager is quiescing, and that failure ends the loop.
-						queue = mqm.AccessQueue("postcard", MQC.MQOO_INPUT_AS_Q_DEF + MQC.MQOO_FAIL_IF_QUIESCING);
+						queue = mqm.AccessQueue(Postcard.POSTCARD_QUEUE, MQC.MQOO_INPUT_AS_Q_DEF + MQC.MQOO_FAIL_IF_QUIESCING);
 						inMessage = new MQMessage();
 						// Together with MQGMO_CONVERT, this asks the queue manager to deliver the
 						// data in CCSID 1200 (UTF-16).
@@ -88,8 +88,8 @@ namespace Postcard
 						// The 24 characters fill the whole message id. Get matches on both
 						// MessageId and CorrelationId, and neither changes after a matching Get,
 						// so this path only ever takes cards carrying this fixed id.
-						for (ix = 0;ix < 24 ;ix++)
-							msgIdStr[ix] = (byte) "IBMMQSeriesPostCardData "[ix];
+						for (ix = 0;ix < MQC.MQ_MSG_ID_LENGTH ;ix++)
+							msgIdStr[ix] = (byte) Postcard.POSTCARD_APP[ix];
 						inMessage.MessageId = msgIdStr; 
 						while (keepLooping)
 						{
@@ -98,19 +98,18 @@ namespace Postcard
 								queue.Get(inMessage, gmo); 
 								try
 								{
-									byte[] buffer = new byte[1700];
-									buffer = inMessage.Read(1700);
+									byte[] buffer = inMessage.Read(Postcard.POSTCARDDATA_LEN);
 									// A card of the wrong length is only reported. Listening
 									// continues.
-									if(buffer.Length != 1700)
-										System.Windows.Forms.MessageBox.Show("Postcard with invalid length received: expected length "+1700+", received length "+buffer.Length,"WMQ.NET Postcard", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+									if(buffer.Length != Postcard.POSTCARDDATA_LEN)
+										System.Windows.Forms.MessageBox.Show("Postcard with invalid length received: expected length "+Postcard.POSTCARDDATA_LEN+", received length "+buffer.Length,"WMQ.NET Postcard", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 									else
 									{
-										// change me byte -  1 means close postcard do not display
-										byte b = buffer[520];
+										// message type byte - MSG_TYPE_EXIT means close postcard do not display
+										byte msgType = buffer[Postcard.POSTCARDDATA_TYPE_OFF];
 										// The close card is taken off the queue but never shown.
 										// Ending the loop falls through to Disconnect.
-										if (b == 1)
+										if (msgType == Postcard.MSG_TYPE_EXIT)
 										{
 											keepLooping = false;
 										}
@@ -119,35 +118,34 @@ namespace Postcard
 											//first 516 bytes (258 chars) are the message
 											try
 											{
-												string message;
-												message = Postcard.BufferToString(buffer, 516);
+												string message = Postcard.BufferToString(buffer, 516);
 												// next 50 bytes (25 chars) are the sender's nickname
-												byte[] commentLine1 = new byte[50];
-												// The comment line is read from offset 540 and the
-												// picture from 590, not right after the message.
+												byte[] senderNicknameBytes = new byte[50];
+												// The nickname is read from offset 540 and the
+												// computer from 590, not right after the message.
 												for(ix = 0;ix < 50;ix++)
-													commentLine1[ix] = (byte)buffer[540 + ix];
-												string CommentLine1 = Postcard.BufferToString(commentLine1, 50);
-												// next 265 bytes are the rest of the image of the postcard
-												byte[] imagex = new byte[265];
+													senderNicknameBytes[ix] = buffer[Postcard.POSTCARDDATA_SENDERNAME_OFF + ix];
+												string senderNickname = Postcard.BufferToString(senderNicknameBytes, 50);
+												// next 265 bytes are the sender's computer
+												byte[] senderComputerBytes = new byte[265];
 												for(ix = 0;ix < 265;ix++)
-													imagex[ix] = (byte) buffer[590 + ix];
-												string image = Postcard.BufferToString(imagex, 265);
+													senderComputerBytes[ix] = buffer[Postcard.POSTCARDDATA_SENDERCOMP_OFF + ix];
+												string senderComputer = Postcard.BufferToString(senderComputerBytes, 265);
 												// Each field is a 16-bit value, low byte first.
 												// Bytes 12 and 0 give 12, and 1 and 2 give 513.
-												// Bytes 528 and 529 are not read.
-												int year = (int)buffer[524] + (int)(buffer[525] * 256);
-												int month = (int)buffer[526] + (int)(buffer[527] * 256);
-												int day = (int)buffer[530] + (int)(buffer[531] * 256);
-												int hour = (int)buffer[532] + (int)(buffer[533] * 256);
-												int minute = (int)buffer[534] + (int)(buffer[535] * 256);
-												int second = (int)buffer[536] + (int)(buffer[537] * 256);
+												// The day of the week (bytes 528 and 529) is not read.
+												int year = buffer[Postcard.POSTCARDDATA_YEAR_OFF] + buffer[Postcard.POSTCARDDATA_YEAR_OFF + 1] * 256;
+												int month = buffer[Postcard.POSTCARDDATA_MONTH_OFF] + buffer[Postcard.POSTCARDDATA_MONTH_OFF + 1] * 256;
+												int day = buffer[Postcard.POSTCARDDATA_DAY_OFF] + buffer[Postcard.POSTCARDDATA_DAY_OFF + 1] * 256;
+												int hour = buffer[Postcard.POSTCARDDATA_HOUR_OFF] + buffer[Postcard.POSTCARDDATA_HOUR_OFF + 1] * 256;
+												int minute = buffer[Postcard.POSTCARDDATA_MINUTE_OFF] + buffer[Postcard.POSTCARDDATA_MINUTE_OFF + 1] * 256;
+												int second = buffer[Postcard.POSTCARDDATA_SECOND_OFF] + buffer[Postcard.POSTCARDDATA_SECOND_OFF + 1] * 256;
 												// An out-of-range field such as month 0 throws here.
 												// The inner catch then warns and the loop keeps
 												// waiting for the next card.
-												System.DateTime currentDateTime = new System.DateTime(year,month,day,hour,minute,second);
+												System.DateTime dtSent = new System.DateTime(year,month,day,hour,minute,second);
 												// Add received postcard to list
-												postcard.AddPostcardToList(1,"received:",CommentLine1, image, message,currentDateTime.ToShortDateString(),currentDateTime.ToShortTimeString());
+												postcard.AddPostcardToList(Postcard.INDEX_RCVD_MQI,Postcard.PC_RECEIVED,senderNickname, senderComputer, message,dtSent.ToShortDateString(),dtSent.ToShortTimeString());
 												// MailBeep is a system sound alias. NODEFAULT stays
 												// silent if the alias has no sound, and ASYNC
 												// returns at once so the next Get is not delayed.
@@ -211,7 +209,7 @@ namespace Postcard
 					mqm = new MQQueueManager(strSourceMailbox);
 					try
 					{
-						queue = mqm.AccessQueue("postcard", MQC.MQOO_INPUT_AS_Q_DEF + MQC.MQOO_FAIL_IF_QUIESCING);
+						queue = mqm.AccessQueue(Postcard.POSTCARD_QUEUE, MQC.MQOO_INPUT_AS_Q_DEF + MQC.MQOO_FAIL_IF_QUIESCING);
 						inMessage = new MQMessage();
 						inMessage.CharacterSet = 1200;
 						gmo = new MQGetMessageOptions();
@@ -220,7 +218,7 @@ namespace Postcard
 						// The prefix keeps bridged cards apart from direct cards sent to the same
 						// nickname. It also uses 6 of the id bytes, so fewer are left for the
 						// nickname.
-						sourceNickname = "%MQPC%";
+						sourceNickname = Postcard.JMS_CORRELID_PREFIX;
 						sourceNickname += strSourceNickname;
 						byte[] corrStr = new byte[MQC.MQ_CORREL_ID_LENGTH];
 						for (ix = 0;ix < sourceNickname.Length ;ix++)
@@ -236,7 +234,7 @@ namespace Postcard
 							// reset to zeros on every pass; otherwise the next Get would wait only
 							// for that one id again.
 							byte[] msgIdStr = new byte[MQC.MQ_MSG_ID_LENGTH]; 
-							for (ix = 0;ix < 24 ;ix++)
+							for (ix = 0;ix < MQC.MQ_MSG_ID_LENGTH ;ix++)
 								msgIdStr[ix] = 0x00;
 							inMessage.MessageId = msgIdStr; 
 							try
@@ -244,15 +242,14 @@ namespace Postcard
 								queue.Get(inMessage, gmo); 
 								try
 								{
-									byte[] buffer = new byte[1700];
-									buffer = inMessage.Read(1700);
-									if(buffer.Length != 1700)
-										System.Windows.Forms.MessageBox.Show("Postcard with invalid length received: expected length "+1700+", received length "+buffer.Length,"WMQ.NET Postcard", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+									byte[] buffer = inMessage.Read(Postcard.POSTCARDDATA_LEN);
+									if(buffer.Length != Postcard.POSTCARDDATA_LEN)
+										System.Windows.Forms.MessageBox.Show("Postcard with invalid length received: expected length "+Postcard.POSTCARDDATA_LEN+", received length "+buffer.Length,"WMQ.NET Postcard", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 									else
 									{
-										// change me byte -  1 means close postcard do not display
-										byte b = buffer[520];
-										if (b == 1)
+										// message type byte - MSG_TYPE_EXIT means close postcard do not display
+										byte msgType = buffer[Postcard.POSTCARDDATA_TYPE_OFF];
+										if (msgType == Postcard.MSG_TYPE_EXIT)
 										{
 											keepLooping = false;
 										}
@@ -261,27 +258,26 @@ namespace Postcard
 											//first 516 bytes (258 chars) are the message
 											try
 											{
-												string message;
-												message = Postcard.BufferToString(buffer, 516);
+												string message = Postcard.BufferToString(buffer, 516);
 												// next 50 bytes (25 chars) are the sender's nickname
-												byte[] commentLine1 = new byte[50];
+												byte[] senderNicknameBytes = new byte[50];
 												for(ix = 0;ix < 50;ix++)
-													commentLine1[ix] = (byte)buffer[540 + ix];
-												string CommentLine1 = Postcard.BufferToString(commentLine1, 50);
-												// next 265 bytes are the rest of the image of the postcard
-												byte[] imagex = new byte[265];
+													senderNicknameBytes[ix] = buffer[Postcard.POSTCARDDATA_SENDERNAME_OFF + ix];
+												string senderNickname = Postcard.BufferToString(senderNicknameBytes, 50);
+												// next 265 bytes are the sender's computer
+												byte[] senderComputerBytes = new byte[265];
 												for(ix = 0;ix < 265;ix++)
-													imagex[ix] = (byte) buffer[590 + ix];
-												string image = Postcard.BufferToString(imagex, 265);
-												int year = (int)buffer[524] + (int)(buffer[525] * 256);
-												int month = (int)buffer[526] + (int)(buffer[527] * 256);
-												int day = (int)buffer[530] + (int)(buffer[531] * 256);
-												int hour = (int)buffer[532] + (int)(buffer[533] * 256);
-												int minute = (int)buffer[534] + (int)(buffer[535] * 256);
-												int second = (int)buffer[536] + (int)(buffer[537] * 256);
-												System.DateTime currentDateTime = new System.DateTime(year,month,day,hour,minute,second);
+													senderComputerBytes[ix] = buffer[Postcard.POSTCARDDATA_SENDERCOMP_OFF + ix];
+												string senderComputer = Postcard.BufferToString(senderComputerBytes, 265);
+												int year = buffer[Postcard.POSTCARDDATA_YEAR_OFF] + buffer[Postcard.POSTCARDDATA_YEAR_OFF + 1] * 256;
+												int month = buffer[Postcard.POSTCARDDATA_MONTH_OFF] + buffer[Postcard.POSTCARDDATA_MONTH_OFF + 1] * 256;
+												int day = buffer[Postcard.POSTCARDDATA_DAY_OFF] + buffer[Postcard.POSTCARDDATA_DAY_OFF + 1] * 256;
+												int hour = buffer[Postcard.POSTCARDDATA_HOUR_OFF] + buffer[Postcard.POSTCARDDATA_HOUR_OFF + 1] * 256;
+												int minute = buffer[Postcard.POSTCARDDATA_MINUTE_OFF] + buffer[Postcard.POSTCARDDATA_MINUTE_OFF + 1] * 256;
+												int second = buffer[Postcard.POSTCARDDATA_SECOND_OFF] + buffer[Postcard.POSTCARDDATA_SECOND_OFF + 1] * 256;
+												System.DateTime dtSent = new System.DateTime(year,month,day,hour,minute,second);
 												// Add received postcard to list
-												postcard.AddPostcardToList(3,"received:",CommentLine1, image, message,currentDateTime.ToShortDateString(),currentDateTime.ToShortTimeString());
+												postcard.AddPostcardToList(Postcard.INDEX_RCVD_JMS,Postcard.PC_RECEIVED,senderNickname, senderComputer, message,dtSent.ToShortDateString(),dtSent.ToShortTimeString());
 												PlaySound("MailBeep",IntPtr.Zero,	SND_ALIAS | SND_NODEFAULT | SND_ASYNC);
 											}	
 											catch

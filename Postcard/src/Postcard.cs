@@ -57,12 +57,12 @@ namespace Postcard
             }
             // A new byte array is all zeros, so every byte after the copied characters stays zero.
             // That is the padding the summary promises.
-            Byte[] newStr = new Byte[length];
+            Byte[] outBuf = new Byte[length];
             // The count passed is in characters, capped at length. Each character becomes two
             // bytes, so the whole string fits only when the buffer holds at least twice its
             // character count.
-            encoder.GetBytes(data, 0, (data.Length > length) ? length : data.Length, newStr, 0);
-            return newStr;
+            encoder.GetBytes(data, 0, (data.Length > length) ? length : data.Length, outBuf, 0);
+            return outBuf;
         }
 
         /// <summary>
@@ -1174,7 +1174,7 @@ namespace Postcard
             Queue = null;
 
             // A computer mailbox is always mapped to a QM_.
-            strMappedTargetMailbox = "QM_";
+            strMappedTargetMailbox = DefaultConfig.msoQMPREFIX;
             strMappedTargetMailbox = strMappedTargetMailbox + strTargetMailbox;
             strMappedTargetMailbox = dfltCfg.ValidateMQName(strMappedTargetMailbox);
 
@@ -1258,8 +1258,7 @@ namespace Postcard
             // The message is copied one char per two bytes, low byte first, as UTF-16. The text
             // box MaxLength of 256 keeps the text inside the 258-char message field.
             String strMsg = richTextBoxMsg.Text;
-            String newStr = textBoxTo.Text;
-            String strTargetAppID;
+            String strTargetAppID = textBoxTo.Text;
             int i;
 
             msg = new MQMessage();
@@ -1334,12 +1333,10 @@ namespace Postcard
             pmo.Options |= MQC.MQPMO_SYNCPOINT;
 
             // Set the correlid in the message object to the 24 byte form of the user's nick
-            strTargetAppID = newStr;
-
             // Layout: nickname bytes, one zero byte, then spaces up to 24. "Bob" gives B, o, b, 0
             // and then 20 bytes of 32.
-            Byte[] nickby = new Byte[24]; // Names up to 23 + 1 null terminator
-            for (i = 0; i < Math.Min(strTargetAppID.Length, 23); i++)
+            Byte[] nickby = new Byte[MQC.MQ_CORREL_ID_LENGTH]; // Names up to 23 + 1 null terminator
+            for (i = 0; i < Math.Min(strTargetAppID.Length, MQC.MQ_CORREL_ID_LENGTH - 1); i++)
             {
                 nickby[i] = (byte)strTargetAppID[i];
             }
@@ -1349,7 +1346,7 @@ namespace Postcard
             nickby[i] = 0;
             i++;
 
-            for (; i < 24; i++)
+            for (; i < MQC.MQ_CORREL_ID_LENGTH; i++)
             {
                 nickby[i] = 32;
             }
@@ -1357,9 +1354,9 @@ namespace Postcard
             msg.CorrelationId = nickby;
 
             // Set the messageid in the message object to the constant value
-            Byte[] appidby = new Byte[24]; // Up to 23 bytes + 1 null terminator
+            Byte[] appidby = new Byte[MQC.MQ_MSG_ID_LENGTH]; // Up to 23 bytes + 1 null terminator
             // Copies the 24 characters of POSTCARD_APP as single bytes.
-            for (i = 0; i < 24; i++)
+            for (i = 0; i < MQC.MQ_MSG_ID_LENGTH; i++)
             {
                 appidby[i] = Convert.ToByte(POSTCARD_APP[i]);
             }
@@ -1382,7 +1379,7 @@ namespace Postcard
                 // and mailbox as typed, not the mapped queue manager.
                 AddPostcardToList(INDEX_SENT_MQI,
                                   PC_SENT,
-                                  newStr,
+                                  strTargetAppID,
                                   strTargetMailbox,
                                   strMsg,
                                   dtSent.ToShortDateString(),
@@ -1545,7 +1542,7 @@ namespace Postcard
                         // form of the user's nickname
                         // MQ will determine who to send this to by this value 
                         strTargetAppID = strSourceNickname;
-                        Byte[] nickby = new Byte[24]; // Nicknames up to 23 + 1 null terminator
+                        Byte[] nickby = new Byte[MQC.MQ_CORREL_ID_LENGTH]; // Nicknames up to 23 + 1 null terminator
                         for (i = 0; i < strTargetAppID.Length; i++)
                         {
                             nickby[i] = (byte)strTargetAppID[i];
@@ -1555,7 +1552,7 @@ namespace Postcard
                         nickby[i] = 0;
                         i++;
 
-                        for (; i < 24; i++)
+                        for (; i < MQC.MQ_CORREL_ID_LENGTH; i++)
                         {
                             nickby[i] = 32;
                         }
@@ -1563,8 +1560,8 @@ namespace Postcard
                         oMsgResponse.CorrelationId = nickby;
 
                         // Set the messageid in the message object to the constant value
-                        Byte[] appidby = new Byte[24]; // Up to 23 bytes + 1 null terminator
-                        for (i = 0; i < 24; i++)
+                        Byte[] appidby = new Byte[MQC.MQ_MSG_ID_LENGTH]; // Up to 23 bytes + 1 null terminator
+                        for (i = 0; i < MQC.MQ_MSG_ID_LENGTH; i++)
                         {
                             appidby[i] = Convert.ToByte(POSTCARD_APP[i]);
                         }
@@ -1606,7 +1603,7 @@ namespace Postcard
                         // MQ will determine who to send this to by this value
                         strTargetAppID = JMS_CORRELID_PREFIX;
                         strTargetAppID = strTargetAppID + strSourceNickname;
-                        Byte[] nickby = new Byte[24]; // Nicknames up to 23 + 1 null terminator
+                        Byte[] nickby = new Byte[MQC.MQ_CORREL_ID_LENGTH]; // Nicknames up to 23 + 1 null terminator
                         for (i = 0; i < strTargetAppID.Length; i++)
                         {
                             nickby[i] = (byte)strTargetAppID[i];
@@ -1616,7 +1613,7 @@ namespace Postcard
                         nickby[i] = 0;
                         i++;
 
-                        for (; i < 24; i++)
+                        for (; i < MQC.MQ_CORREL_ID_LENGTH; i++)
                         {
                             nickby[i] = 32;
                         }
@@ -1624,10 +1621,10 @@ namespace Postcard
                         oMsgResponse.CorrelationId = nickby;
 
                         // Set the messageid in the message object to the constant value
-                        Byte[] appidby = new Byte[24]; // Up to 23 bytes + 1 null terminator
+                        Byte[] appidby = new Byte[MQC.MQ_MSG_ID_LENGTH]; // Up to 23 bytes + 1 null terminator
                         // Unlike the MQI exit message, the message id is all zeros rather than
                         // POSTCARD_APP.
-                        for (i = 0; i < 24; i++)
+                        for (i = 0; i < MQC.MQ_MSG_ID_LENGTH; i++)
                         {
                             appidby[i] = 0;
                         }
@@ -1681,7 +1678,7 @@ namespace Postcard
         private void listView1_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             ListView.SelectedIndexCollection indices;
-            bool isTest;
+            bool isReplyEnable;
             int imgIndex;
 
             indices = this.listView1.SelectedIndices;
@@ -1690,7 +1687,7 @@ namespace Postcard
             // button keeps its previous state.
             foreach (int i in indices)
             {
-                isTest = false;
+                isReplyEnable = false;
                 imgIndex = listView1.Items[i].ImageIndex;
 
                 // The image index doubles as the row kind. Only received cards can be replied to.
@@ -1698,7 +1695,7 @@ namespace Postcard
                 {
                     case INDEX_RCVD_MQI:
                     case INDEX_RCVD_JMS:
-                        isTest = true;
+                        isReplyEnable = true;
                         break;
                     default:
                         break;
@@ -1709,7 +1706,7 @@ namespace Postcard
                 strSelectedNickname = listView1.Items[i].SubItems[1].Text;
                 strSelectedMailbox = listView1.Items[i].SubItems[2].Text;
 
-                buttonReply.Enabled = isTest;
+                buttonReply.Enabled = isReplyEnable;
             }
         }
 
@@ -1768,7 +1765,7 @@ namespace Postcard
         private void ShowSelectedPostcard()
         {
             ListView.SelectedIndexCollection indices;
-            bool isSent, isReceived;
+            bool isJMSPostcard, isReceived;
             int imgIndex;
             String strNickname;
             String strPlace;
@@ -1780,20 +1777,20 @@ namespace Postcard
 
             foreach (int i in indices)
             {
-                isSent = false;
+                isJMSPostcard = false;
                 isReceived = false;
 
                 imgIndex = listView1.Items[i].ImageIndex;
 
-                // Sent and received flags are passed to ShowPostcard as they are set here.
-                // INDEX_SENT_MQI leaves both false.
+                // ShowPostcard draws JMS cards on the JMS pictures and gives received cards a
+                // postmark. INDEX_SENT_MQI leaves both false.
                 switch (imgIndex)
                 {
                     case INDEX_SENT_JMS:
-                        isSent = true;
+                        isJMSPostcard = true;
                         break;
                     case INDEX_RCVD_JMS:
-                        isSent = true;
+                        isJMSPostcard = true;
                         isReceived = true;
                         break;
                     case INDEX_RCVD_MQI:
@@ -1819,7 +1816,7 @@ namespace Postcard
                                            strSourceMailbox,
                                            strDate,
                                            strTime,
-                                           isSent,
+                                           isJMSPostcard,
                                            isReceived);
                 oShowPostcard.Show();
             }
@@ -1959,7 +1956,7 @@ namespace Postcard
         private int CheckIfDfltCfgComplete(bool isShowDialogs)
         {
             // Non-default mailboxes skip every check and always return CHECK_RC_OK.
-            int isDfltCfg = CHECK_RC_OK;
+            int iCheckRC = CHECK_RC_OK;
             bool isInLoop = true;
 
             if (isSourceMailboxDfltCfg) // Only if the mailbox is the default queue manager
@@ -1983,7 +1980,7 @@ namespace Postcard
                             {
                                 // The user has configured the default queue manager
                                 isInLoop = false;
-                                isDfltCfg = CHECK_RC_OK;
+                                iCheckRC = CHECK_RC_OK;
                             }
                             else
                             {
@@ -1996,7 +1993,7 @@ namespace Postcard
                                         // Exit condition 1: send and receive do not work
                                         if (isLocalOnlyMode)
                                         {
-                                            isDfltCfg = CHECK_RC_LOCALONLY;
+                                            iCheckRC = CHECK_RC_LOCALONLY;
                                             isInLoop = false;
                                         }
                                         else
@@ -2031,7 +2028,7 @@ namespace Postcard
                                                 // Local-only is reported as OK here.
                                                 // CHECK_RC_LOCALONLY is returned only on later
                                                 // checks.
-                                                isDfltCfg = CHECK_RC_OK;
+                                                iCheckRC = CHECK_RC_OK;
                                             }
                                         }
                                         break;
@@ -2049,7 +2046,7 @@ namespace Postcard
                                         {
                                             isInLoop = false;
                                             // send and receive do not work, close the postcard.
-                                            isDfltCfg = CHECK_RC_CLOSEPOSTCARD;
+                                            iCheckRC = CHECK_RC_CLOSEPOSTCARD;
                                         }
                                         break;
                                 }
@@ -2066,12 +2063,12 @@ namespace Postcard
                     else
                     {
                         // Not show dialogs
-                        isDfltCfg = CHECK_RC_NOTCOMPLETE;
+                        iCheckRC = CHECK_RC_NOTCOMPLETE;
                     }
                 }
             }
 
-            return isDfltCfg;
+            return iCheckRC;
         }
 
         /// <summary>

@@ -37,7 +37,6 @@ namespace Postcard
 			// Get the OS details
 			OperatingSystem OSInfo = Environment.OSVersion;
 			Version OSVersion = OSInfo.Version;
-			String strOSDescription = OSVersion.ToString();
 			int iOSMajor = OSVersion.Major;
 			int iOSMinor= OSVersion.Minor;
 			// Only Major and Minor choose the name. Any Major above 5, or 5 with a Minor above 1,

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Security.Cryptography;
 using IBM.WMQ;
 using System.Resources;
 using System.Drawing.Imaging;

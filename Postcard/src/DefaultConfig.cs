@@ -115,12 +115,12 @@ namespace Postcard
 		//
 		// Default configuration status members
 		//
-		public int Status = STATE_NOTINSTALLED;
+		public int Status = msoSTDOBJECTS_NOTCREATED;
 		/// <summary>
 		/// The constructor always overwrites Status and State. isAuthorised stays false unless the
 		/// authority check reports reason 0.
 		/// </summary>
-		public int State  = msoSTDOBJECTS_NOTCREATED;
+		public int State  = STATE_NOTINSTALLED;
 		public bool isAuthorised = false;		
 		
 		/// <summary>
